@@ -1,0 +1,52 @@
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DiskstraGitter;
+using Xunit;
+
+// Data and Knoten.DrawDistance are shared by all tests.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DiskstraGitter.Tests
+{
+    /// <summary>
+    /// Raises a control's protected paint and mouse events as Windows Forms does.
+    /// </summary>
+    static class Gui
+    {
+        static void raise(Control control, string name, object args)
+        {
+            typeof(Control).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new[] { args });
+        }
+
+        public static void Paint(Control control)
+        {
+            using (Bitmap bitmap = new Bitmap(control.Width, control.Height))
+                raise(control, "OnPaint", new PaintEventArgs(Graphics.FromImage(bitmap), control.ClientRectangle));
+        }
+
+        public static void Mouse(Control control, string name, int x, int y)
+        {
+            raise(control, name, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+        }
+
+        /// <summary>
+        /// Paints the panel, then presses and releases the mouse in the middle of cell [row, col].
+        /// </summary>
+        public static void Click(Control panel, int row, int col)
+        {
+            Paint(panel);
+            Data data = Data.getInstance();
+            int diffx = (panel.Width - (data.AnzCols + 1)) / data.AnzCols;
+            int diffy = (panel.Height - (data.AnzRows + 1)) / data.AnzRows;
+            Mouse(panel, "OnMouseDown", col * (diffx + 1) + diffx / 2, row * (diffy + 1) + diffy / 2);
+            Mouse(panel, "OnMouseUp", 0, 0);
+        }
+
+        public static Knoten.Status[] Statuses()
+        {
+            return Data.getInstance().Spielfeld.Cast<Knoten>().Select(k => k.getStatus()).ToArray();
+        }
+    }
+}
