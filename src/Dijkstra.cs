@@ -6,9 +6,9 @@ namespace DiskstraGitter
 {
     /// <summary>
     /// Step-wise shortest-path search on the shared grid from Data. Call startAction once, then
-    /// action repeatedly until it returns true. Each step expands nodeActual. A node's f counts
-    /// steps taken (1 per move, diagonal too), g holds the heuristic, and distance2Ziel holds f +
-    /// g.
+    /// action repeatedly until it returns true. Each step expands nodeActual. A node's f holds the
+    /// path cost so far (1 per straight move, SQRT2 per diagonal move), g holds the heuristic, and
+    /// distance2Ziel holds f + g.
     /// </summary>
     public class Dijkstra
     {
@@ -156,13 +156,12 @@ namespace DiskstraGitter
                 {
                     node = spielfeld[newY, newX];
 
-                    // Closed nodes are skipped. Nodes closed in the else branch below are also
-                    // never revisited.
+                    // Closed nodes are skipped.
                     if (closeList.Contains(node))
                         continue;
 
-                    // Each move costs 1, so a diagonal step costs as much as a straight one.
-                    double f = nodeActual.f + 1;
+                    // A straight move costs 1, a diagonal move SQRT2.
+                    double f = nodeActual.f + ((moveX[i] != 0 && moveY[i] != 0) ? SQRT2 : 1);
                     double g = calcDistanz(mnAStar, mnManhattan, mnEuklid, mnChebyshev, mnOctile, node, nodeZiel);
 
                     // MaxValue means the node was never reached since init. Any other value means
@@ -178,12 +177,6 @@ namespace DiskstraGitter
                             node.g = g;
                             node.distance2Ziel = f + g;
                             node.prev = nodeActual;
-                        }
-                        else
-                        {
-                            // A neighbour that is reached again without improvement goes into
-                            // closeList but stays in openList with its status unchanged.
-                            closeList.Add(node);
                         }
                     }
                     else
@@ -206,12 +199,12 @@ namespace DiskstraGitter
             closeList.Add(nodeActual);
             nodeActual.setStatus(Knoten.Status.closedList);
 
-            // wenn die OpenList leer ist, in der Auswertung alle ausgeben.
+            // wenn die OpenList leer ist, wurde das Ziel nicht erreicht: es gibt keinen Weg.
             if (openList.Count == 0)
             {
-                parent.insert2Debugframe("\r\n\r\nErgebnis:" + nodeZiel.distance2Ziel.ToString("0.00") + "     Anzahl der Läufe:" + count);
-                drawRoute();
-                parent.insert2labelErg("Ergebnis:" + nodeZiel.distance2Ziel.ToString("0.00") + "     Anzahl Lauf:" + Count);
+                parent.insert2Debugframe("\r\n\r\nErgebnis: kein Weg     Anzahl der Läufe:" + count);
+                nodeStart.setStatus(Knoten.Status.start);
+                parent.insert2labelErg("Ergebnis: kein Weg     Anzahl Lauf:" + Count);
                 return true;
             }
 
@@ -262,8 +255,7 @@ namespace DiskstraGitter
             // This local list hides the field liste.
             List<Knoten> liste = new List<Knoten>();
             Knoten temp = nodeZiel;
-            // Walks prev back from the goal. A null prev, meaning the goal was unreached, stops
-            // the loop, and the start is still appended.
+            // Walks prev back from the goal to the start.
             while (!(temp == nodeStart) && temp != null)
             {
                 temp.setStatus(Knoten.Status.path);

@@ -95,6 +95,7 @@ namespace DiskstraGitter
         private void initGrafik()
 		{
 			Graphics q = this.CreateGraphics();
+			q.Dispose();
 			// The constructor calls this before any font exists, hence the null check.
 			if (_drawFont1 != null)
 				_drawFont1.Dispose();
@@ -150,7 +151,6 @@ namespace DiskstraGitter
 					}
 				}
 			}
-			q.Dispose();
 		}
 
 
@@ -413,6 +413,7 @@ namespace DiskstraGitter
 					wert = oKey.GetValue(KeyName).ToString();
 				}
 
+				oKey.Close();
 				return wert;
 			}
 			catch
@@ -455,6 +456,7 @@ namespace DiskstraGitter
 					wert = (long)Convert.ToUInt64(h);
 				}
 
+				oKey.Close();
 				return wert;
 			}
 			catch
@@ -495,6 +497,7 @@ namespace DiskstraGitter
 					wert = Convert.ToInt32(h);
 				}
 
+				oKey.Close();
 				return wert;
 			}
 			catch
@@ -537,6 +540,7 @@ namespace DiskstraGitter
 					wert = Convert.ToUInt64(h);
 				}
 
+				oKey.Close();
 				return wert;
 			}
 			catch
@@ -578,6 +582,7 @@ namespace DiskstraGitter
 					wert = Convert.ToDouble(h);
 				}
 
+				oKey.Close();
 				return wert;
 			}
 			catch
@@ -611,6 +616,7 @@ namespace DiskstraGitter
 				}
 				oKey.SetValue(KeyName, Value, Microsoft.Win32.RegistryValueKind.String);
 
+				oKey.Close();
 				return true;
 			}
 			catch
@@ -639,8 +645,9 @@ namespace DiskstraGitter
 				{
 					return false;
 				}
-				oKey.SetValue(KeyName, Value, Microsoft.Win32.RegistryValueKind.DWord);
+				oKey.SetValue(KeyName, Value, Microsoft.Win32.RegistryValueKind.QWord);
 
+				oKey.Close();
 				return true;
 			}
 			catch
@@ -671,6 +678,7 @@ namespace DiskstraGitter
 				}
 				oKey.SetValue(KeyName, Value, Microsoft.Win32.RegistryValueKind.DWord);
 
+				oKey.Close();
 				return true;
 			}
 			catch
@@ -703,6 +711,7 @@ namespace DiskstraGitter
 				// significant digits, so some values come back slightly different.
 				oKey.SetValue(KeyName, Value.ToString(), Microsoft.Win32.RegistryValueKind.String);
 
+				oKey.Close();
 				return true;
 			}
 			catch
@@ -743,6 +752,7 @@ namespace DiskstraGitter
 					wert = h == 1;
 				}
 
+				oKey.Close();
 				return wert;
 			}
 			catch
@@ -777,6 +787,7 @@ namespace DiskstraGitter
 					oKey.SetValue(KeyName, 1, Microsoft.Win32.RegistryValueKind.DWord);
 				else
 					oKey.SetValue(KeyName, 0, Microsoft.Win32.RegistryValueKind.DWord);
+				oKey.Close();
 				return true;
 			}
 			catch

@@ -43,15 +43,15 @@ namespace DiskstraGitter
             set { drawDistance = value; }
         }
 
-        private Font drawFont1 = new Font("Verdana", 8);
+        private static Font drawFont1 = new Font("Verdana", 8);
         private SolidBrush backcolor;
-        private SolidBrush drawBrushWhite = new SolidBrush(Color.FromArgb(240, 240, 240));
-        private SolidBrush drawBrushBlue = new SolidBrush(Color.Blue);
-        private SolidBrush drawBrushRed = new SolidBrush(Color.Red);
-        private SolidBrush drawBrushBlack = new SolidBrush(Color.Black);
-        private SolidBrush drawBrushCloseList = new SolidBrush(Color.FromArgb(175, 238, 238));
-        private SolidBrush drawBrushOpenList = new SolidBrush(Color.FromArgb(182, 251, 182));
-        private SolidBrush drawBrush100 = new SolidBrush(Color.FromArgb(0, 100, 0));
+        private static SolidBrush drawBrushWhite = new SolidBrush(Color.FromArgb(240, 240, 240));
+        private static SolidBrush drawBrushBlue = new SolidBrush(Color.Blue);
+        private static SolidBrush drawBrushRed = new SolidBrush(Color.Red);
+        private static SolidBrush drawBrushBlack = new SolidBrush(Color.Black);
+        private static SolidBrush drawBrushCloseList = new SolidBrush(Color.FromArgb(175, 238, 238));
+        private static SolidBrush drawBrushOpenList = new SolidBrush(Color.FromArgb(182, 251, 182));
+        private static SolidBrush drawBrush100 = new SolidBrush(Color.FromArgb(0, 100, 0));
 
         public Knoten(int r, int c)
         {

@@ -23,7 +23,34 @@ namespace DiskstraGitter.Tests
         public static void Paint(Control control)
         {
             using (Bitmap bitmap = new Bitmap(control.Width, control.Height))
-                raise(control, "OnPaint", new PaintEventArgs(Graphics.FromImage(bitmap), control.ClientRectangle));
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+                Paint(control, graphics);
+        }
+
+        public static void Paint(Control control, Graphics graphics)
+        {
+            raise(control, "OnPaint", new PaintEventArgs(graphics, control.ClientRectangle));
+        }
+
+        /// <summary>
+        /// Runs action and closes each message box titled title that it opens; true if one opened.
+        /// </summary>
+        public static bool CloseBoxes(string title, System.Action action)
+        {
+            bool shown = false;
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Text == title).ToList())
+                {
+                    shown = true;
+                    box.Close();
+                }
+            };
+            timer.Start();
+            action();
+            timer.Stop();
+            return shown;
         }
 
         public static void Mouse(Control control, string name, int x, int y)

@@ -139,7 +139,7 @@ namespace DiskstraGitter.Tests
 
             menu("mnDiagonal").PerformClick();
             click("bnSuchen");
-            Assert.StartsWith("Ergebnis:4", labelErg);
+            Assert.StartsWith("Ergebnis:5.65", labelErg);
         }
 
         [Fact]
@@ -224,20 +224,7 @@ namespace DiskstraGitter.Tests
             neu(5, 5);
             click("bnZiel");
             Gui.Click(panel, 2, 4);
-            bool shown = false;
-            Timer timer = new Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Text == "Suchen").ToList())
-                {
-                    shown = true;
-                    box.Close();
-                }
-            };
-            timer.Start();
-            click("bnSuchen");
-            timer.Stop();
-            Assert.True(shown);
+            Assert.True(Gui.CloseBoxes("Suchen", () => click("bnSuchen")));
             Assert.Equal("", labelErg);
             Assert.Equal(0, count(Knoten.Status.closedList));
         }

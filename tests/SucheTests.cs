@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using DiskstraGitter;
 using Xunit;
@@ -7,25 +8,46 @@ namespace DiskstraGitter.Tests
     public class SucheTests : IClose
     {
         string labelErg = "";
-        void IClose.insert2Debugframe(string text) { }
+        string debug = "";
+        void IClose.insert2Debugframe(string text) { debug += text + "\n"; }
         void IClose.insert2labelErg(string text) { labelErg = text; }
         void IClose.closeDebugWindows() { }
 
         Data data = Data.getInstance();
 
         /// <summary>
-        /// 5 x 5 grid, start [2,0], goal [2,4], a wall in column 2 from row 0 down to row wallEnd.
+        /// 5 x 5 grid, start [2,0], goal [2,4], a wall in column 2 from row 0 to row 3.
         /// </summary>
-        Dijkstra suche(int wallEnd, bool diagonal, bool aStar, bool manhattan = false, bool euklid = false, bool chebyshev = false, bool octile = false)
+        const string Mauer = "..#..|..#..|S.#.Z|..#..|.....";
+
+        /// <summary>
+        /// Builds the grid from rows split by '|' ('#' barrier, 'S' start, 'Z' goal) and searches.
+        /// </summary>
+        Dijkstra suche(string feld, bool diagonal, bool aStar, bool manhattan = false, bool euklid = false, bool chebyshev = false, bool octile = false)
         {
-            data.neuesSpielfeld(5, 5);
-            for (int r = 0; r <= wallEnd; r++)
-                data.Spielfeld[r, 2].setStatus(Knoten.Status.barierre, true);
-            data.Spielfeld[2, 0].setStatus(Knoten.Status.start);
-            data.Spielfeld[2, 0].start = true;
-            data.Spielfeld[2, 4].setStatus(Knoten.Status.ziel);
+            string[] zeilen = feld.Split('|');
+            data.neuesSpielfeld(zeilen.Length, zeilen[0].Length);
+            int[] start = null, ziel = null;
+            for (int r = 0; r < data.AnzRows; r++)
+                for (int c = 0; c < data.AnzCols; c++)
+                {
+                    Knoten k = data.Spielfeld[r, c];
+                    if (zeilen[r][c] == '#')
+                        k.setStatus(Knoten.Status.barierre, true);
+                    if (zeilen[r][c] == 'S')
+                    {
+                        k.setStatus(Knoten.Status.start);
+                        k.start = true;
+                        start = new[] { r, c };
+                    }
+                    if (zeilen[r][c] == 'Z')
+                    {
+                        k.setStatus(Knoten.Status.ziel);
+                        ziel = new[] { r, c };
+                    }
+                }
             Dijkstra dijkstra = new Dijkstra(this);
-            dijkstra.startAction(2, 0, 2, 4, diagonal);
+            dijkstra.startAction(start[0], start[1], ziel[0], ziel[1], diagonal);
             for (int i = 0; !dijkstra.action(aStar, manhattan, euklid, chebyshev, octile); i++)
                 Assert.True(i < 100, "the search does not end");
             return dijkstra;
@@ -39,7 +61,7 @@ namespace DiskstraGitter.Tests
         [InlineData(true, false, false, false, true)]
         public void DetourAroundWallMarksPath(bool aStar, bool manhattan, bool euklid, bool chebyshev, bool octile)
         {
-            suche(3, false, aStar, manhattan, euklid, chebyshev, octile);
+            suche(Mauer, false, aStar, manhattan, euklid, chebyshev, octile);
             Assert.Equal(8, data.Spielfeld[2, 4].distance2Ziel);
             Assert.StartsWith("Ergebnis:8", labelErg);
             Assert.Equal(7, Gui.Statuses().Count(s => s == Knoten.Status.path));
@@ -48,21 +70,35 @@ namespace DiskstraGitter.Tests
             Assert.Equal(Knoten.Status.path, data.Spielfeld[4, 2].getStatus());
         }
 
-        [Fact]
-        public void DiagonalMovesGiveShorterResult()
+        [Theory]
+        [InlineData(false, false, false)]
+        [InlineData(true, false, false)]
+        [InlineData(false, true, false)]
+        [InlineData(false, false, true)]
+        public void DiagonalMovesCostSqrt2(bool euklid, bool chebyshev, bool octile)
         {
-            suche(3, true, false);
-            Assert.Equal(4, data.Spielfeld[2, 4].distance2Ziel);
+            suche(Mauer, true, euklid || chebyshev || octile, false, euklid, chebyshev, octile);
+            Assert.Equal(4 * Math.Sqrt(2), data.Spielfeld[2, 4].distance2Ziel, 9);
+            Assert.StartsWith("Ergebnis:5.65", labelErg);
+        }
+
+        [Fact]
+        public void OpenNodeReachedAgainStaysOpenForCheaperPath()
+        {
+            suche("S...##|...#.#|.#.##.|##.#Z.", true, true, octile: true);
+            Assert.Equal(3 + 3 * Math.Sqrt(2), data.Spielfeld[3, 4].distance2Ziel, 9);
         }
 
         [Fact]
         public void UnreachableGoalEndsWhenOpenListRunsDry()
         {
-            suche(4, true, true, true);
+            suche("..#..|..#..|S.#.Z|..#..|..#..", true, true, true);
             Assert.Equal(double.MaxValue, data.Spielfeld[2, 4].distance2Ziel);
-            Assert.StartsWith("Ergebnis:", labelErg);
+            Assert.StartsWith("Ergebnis: kein Weg", labelErg);
+            Assert.DoesNotContain("(0 / 2),(4 / 2)", debug);
+            Assert.Equal(Knoten.Status.start, data.Spielfeld[2, 0].getStatus());
             Assert.Equal(Knoten.Status.ziel, data.Spielfeld[2, 4].getStatus());
-            Assert.Equal(0, Gui.Statuses().Count(s => s == Knoten.Status.openList));
+            Assert.Equal(0, Gui.Statuses().Count(s => s == Knoten.Status.openList || s == Knoten.Status.path));
         }
 
         [Fact]

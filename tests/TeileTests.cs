@@ -20,6 +20,17 @@ namespace DiskstraGitter.Tests
         }
 
         [Fact]
+        public void PaintLeavesGraphicsToCaller()
+        {
+            using (Bitmap bitmap = new Bitmap(101, 101))
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+            {
+                Gui.Paint(panel, graphics);
+                graphics.DrawLine(Pens.Black, 0, 0, 10, 10);
+            }
+        }
+
+        [Fact]
         public void PressAndDragChangeCellsUntilMouseUp()
         {
             Gui.Mouse(panel, "OnMouseDown", 35, 15);
@@ -70,14 +81,16 @@ namespace DiskstraGitter.Tests
             {
                 Assert.True(Basis.WriteRegString(Key, "s", "Gitter"));
                 Assert.True(Basis.WriteRegInt(Key, "i", -7));
-                Assert.True(Basis.WriteRegULong(Key, "u", 4000000));
+                bool written = false;
+                Gui.CloseBoxes("Writing registry longU", () => written = Basis.WriteRegULong(Key, "u", 5000000000));
+                Assert.True(written);
                 Assert.True(Basis.WriteRegDouble(Key, "d", 2.5));
                 Assert.True(Basis.WriteRegBool(Key, "b", true));
                 Assert.True(Basis.WriteRegBool(Key, "f", false));
                 Assert.Equal("Gitter", Basis.ReadRegString(Key, "s"));
                 Assert.Equal(-7, Basis.ReadRegInt(Key, "i"));
-                Assert.Equal(4000000UL, Basis.ReadRegULong(Key, "u"));
-                Assert.Equal(4000000L, Basis.ReadRegLong(Key, "u"));
+                Assert.Equal(5000000000UL, Basis.ReadRegULong(Key, "u"));
+                Assert.Equal(5000000000L, Basis.ReadRegLong(Key, "u"));
                 Assert.Equal(2.5, Basis.ReadRegDouble(Key, "d"));
                 Assert.True(Basis.ReadRegBool(Key, "b"));
                 Assert.False(Basis.ReadRegBool(Key, "f"));
