@@ -49,9 +49,9 @@ namespace DiskstraGitter
         private static SolidBrush drawBrushBlue = new SolidBrush(Color.Blue);
         private static SolidBrush drawBrushRed = new SolidBrush(Color.Red);
         private static SolidBrush drawBrushBlack = new SolidBrush(Color.Black);
-        private static SolidBrush drawBrushCloseList = new SolidBrush(Color.FromArgb(175, 238, 238));
+        private static SolidBrush drawBrushCloseList = new SolidBrush(Color.PaleTurquoise);
         private static SolidBrush drawBrushOpenList = new SolidBrush(Color.FromArgb(182, 251, 182));
-        private static SolidBrush drawBrush100 = new SolidBrush(Color.FromArgb(0, 100, 0));
+        private static SolidBrush drawBrushDarkGreen = new SolidBrush(Color.DarkGreen);
 
         public Knoten(int r, int c)
         {
@@ -130,7 +130,7 @@ namespace DiskstraGitter
                     }
                     else
                     {
-                        backcolor = drawBrush100;
+                        backcolor = drawBrushDarkGreen;
                         this.status = status;
                     }
                     // Start and goal are exclusive on one cell. The start flag itself is not set
