@@ -15,7 +15,6 @@ namespace DiskstraGitter
         Knoten[,] spielfeld;
         List<Knoten> openList = new List<Knoten>();
         List<Knoten> closeList = new List<Knoten>();
-        List<Knoten> liste = new List<Knoten>();
         Knoten nodeStart;
         Knoten nodeZiel;
         Knoten nodeActual;
@@ -43,7 +42,6 @@ namespace DiskstraGitter
         {
             spielfeld = data.Spielfeld;                    // read Spielfeld               
             nodeStart = spielfeld[rStart, cStart];
-            nodeZiel = spielfeld[rZiel, cZiel];
             nodeZiel = spielfeld[rZiel, cZiel];
             nodeZiel.ziel = true;
             // alle Knoten im Spielfeld initialisieren
@@ -252,7 +250,6 @@ namespace DiskstraGitter
         //-----------------------------------------------
         private void drawRoute()
         {
-            // This local list hides the field liste.
             List<Knoten> liste = new List<Knoten>();
             Knoten temp = nodeZiel;
             // Walks prev back from the goal to the start.
